@@ -355,7 +355,7 @@ namespace SAP.Inventory.Application
         public static DataSourceType ValidateDataSource(int integrationID, string configurationName, string configurationValue, IntegrationLogLevel integrationLogLevel)
         {
             // default to SAP HANA DB
-            int SourceType = (int)DataSourceType.SAPHANADB;
+            int SourceType = (int)DataSourceType.SAPHANA;
 
             if (string.IsNullOrWhiteSpace(configurationValue))
             {
@@ -366,15 +366,15 @@ namespace SAP.Inventory.Application
             else if (!int.TryParse(configurationValue, out SourceType))
             {
                 // reset to default
-                SourceType = (int)DataSourceType.SAPHANADB;
+                SourceType = (int)DataSourceType.SAPHANA;
 
                 WriteIntegrationLog(integrationID, integrationLogLevel, IntegrationLogMessageType.Info,
                     string.Format("Change>> {0} is not configured correctly, using SAP HANA as default source.", configurationName), "Inventory Sync");
             }
-            else if (!(SourceType == (int)DataSourceType.SAPHANADB || SourceType == (int)DataSourceType.SAPERP))
+            else if (!(SourceType == (int)DataSourceType.SAPHANA || SourceType == (int)DataSourceType.MSSQL))
             {
                 // reset to default
-                SourceType = (int)DataSourceType.SAPHANADB;
+                SourceType = (int)DataSourceType.SAPHANA;
 
                 WriteIntegrationLog(integrationID, integrationLogLevel, IntegrationLogMessageType.Info,
                     string.Format("Change>> {0} is not configured correctly, using SAP HANA as default source.", configurationName), "Inventory Sync");
@@ -415,7 +415,7 @@ namespace SAP.Inventory.Application
             WriteExecutionHistory(integrationID, IntegrationExecutionStatus.Started);
 
             WriteIntegrationLog(integrationID, IntegrationLogLevel.Info, IntegrationLogMessageType.Info,
-                string.Format(IntegrationStringResources.IntegrationStartedMessage, integrationName, version), string.Empty);            
+                string.Format(IntegrationStringResources.IntegrationStartedMessage, Environment.MachineName, integrationName, version), string.Empty);            
         }
 
         /// <summary>
