@@ -341,8 +341,10 @@ namespace FASTER.Application.TableLookup
         /// </summary>
         public static TLPartCategoryInfo GetInfo(string partCategory, object criteria, bool refresh)
         {
-            TLPartCategory category = Store.Rows<TLPartCategory>().FirstOrDefault(row => row.PartCategory == partCategory);
-            return new TLPartCategoryInfo { PartCategoryID = category == null ? 0 : category.PartCategoryID };
+            return new TLPartCategoryInfo
+            {
+                PartCategoryID = Store.Rows<TLPartCategory>().Where(row => row.PartCategory == partCategory).Select(row => row.PartCategoryID).FirstOrDefault()
+            };
         }
     }
 
@@ -428,8 +430,10 @@ namespace FASTER.BusinessInfo.Part
         /// </summary>
         public static PartInfo GetInfo(string partNumber, string storeroom, bool refresh)
         {
-            FASTER.Business.Part.Part part = Store.Rows<FASTER.Business.Part.Part>().FirstOrDefault(row => row.PartNumber == partNumber && row.Storeroom == storeroom);
-            return new PartInfo { PartID = part == null ? 0 : part.PartID };
+            return new PartInfo
+            {
+                PartID = Store.Rows<FASTER.Business.Part.Part>().Where(row => row.PartNumber == partNumber && row.Storeroom == storeroom).Select(row => row.PartID).FirstOrDefault()
+            };
         }
     }
 
@@ -490,8 +494,11 @@ namespace FASTER.BusinessInfo.Vendor
 
         public static PurchaseOrderAccountInfo GetInfoByPurchaseOrderID(int purchaseOrderID, int budgetID)
         {
-            PurchaseOrderAccount account = Store.Rows<PurchaseOrderAccount>().FirstOrDefault(row => row.PurchaseOrderID == purchaseOrderID && row.BudgetID == budgetID);
-            return new PurchaseOrderAccountInfo { PurchaseOrderAccountID = account == null ? 0 : account.PurchaseOrderAccountID };
+            return new PurchaseOrderAccountInfo
+            {
+                PurchaseOrderAccountID = Store.Rows<PurchaseOrderAccount>().Where(row => row.PurchaseOrderID == purchaseOrderID && row.BudgetID == budgetID)
+                    .Select(row => row.PurchaseOrderAccountID).FirstOrDefault()
+            };
         }
     }
 }
