@@ -168,8 +168,8 @@ namespace SAP.Inventory.Application
 
         /// <summary>
         /// Builds the import settings from the integration's stored configuration rows.
-        /// IsValidConfiguration starts true and is only ever set to false, so one bad row marks the
-        /// whole configuration invalid. Every row is still read so each problem gets logged.
+        /// IsValidConfiguration starts true, and one bad row marks the whole configuration invalid.
+        /// Every row is still read, and each bad row is logged.
         /// </summary>
         public static ImportConfiguration GetImportConfigurations(int integrationID)
         {
@@ -179,6 +179,10 @@ namespace SAP.Inventory.Application
 
             foreach (var integrationConfigurationInfo in integrationConfigurationInfos)
             {
+                // Each row is checked on its own, so only the bad rows are logged below.
+                bool isValidConfiguration = importConfiguration.IsValidConfiguration;
+                importConfiguration.IsValidConfiguration = true;
+
                 // check if value is empty and mandatory
                 if (integrationConfigurationInfo.IsMandatory && string.IsNullOrWhiteSpace(integrationConfigurationInfo.ConfigurationKeyValue))
                 {
@@ -259,9 +263,16 @@ namespace SAP.Inventory.Application
                         }
                         break;
                     case "UnitMultiplier":
-                        // Convert.ToInt32 throws on non-numeric text, which aborts the whole load.
-                        // A null value gives 0.
-                        importConfiguration.UnitMultiplier = Convert.ToInt32(integrationConfigurationInfo.ConfigurationKeyValue);
+                        // Non-numeric text marks the configuration invalid. A null value gives 0.
+                        int unitMultiplier = 0;
+                        if (integrationConfigurationInfo.ConfigurationKeyValue == null || int.TryParse(integrationConfigurationInfo.ConfigurationKeyValue, out unitMultiplier))
+                        {
+                            importConfiguration.UnitMultiplier = unitMultiplier;
+                        }
+                        else
+                        {
+                            importConfiguration.IsValidConfiguration = false;
+                        }
                         break;
                     case "ItemType":
                         importConfiguration.ItemTypeID = TLPartTypeInfo.GetPartTypeID(integrationConfigurationInfo.ConfigurationKeyValue);
@@ -322,6 +333,8 @@ namespace SAP.Inventory.Application
                 if (!importConfiguration.IsValidConfiguration)
                     WriteIntegrationLog(integrationID, IntegrationLogLevel.Error, IntegrationLogMessageType.Info,
                         string.Format(IntegrationStringResources.SapInventoryInvalidConfiguration, integrationConfigurationInfo.ConfigurationKeyName, integrationConfigurationInfo.ConfigurationKeyValue), "Inventory Sync");
+
+                importConfiguration.IsValidConfiguration &= isValidConfiguration;
             }
 
             // validate Faster user is valid
@@ -702,9 +715,8 @@ namespace SAP.Inventory.Application
 
         public static bool CheckNumeric(string primaryKeyName, string primaryKeyValue, string keyName, string keyValue, ref string strError)
         {
-            // Convert.ToDecimal throws on non-numeric text rather than returning false, and a null
-            // value gives 0.
-            if (Convert.ToDecimal(keyValue) >= 0 || Convert.ToDecimal(keyValue) <= 0){                
+            // Non-numeric text returns false with the message; a null value counts as 0.
+            if (keyValue == null || decimal.TryParse(keyValue, out _)){                
                 return true;
             }
             else

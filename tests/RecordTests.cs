@@ -152,7 +152,10 @@ namespace SAP.Inventory.Application.Tests
             string error = string.Empty;
 
             Assert.True(Function.CheckNumeric(PrimaryKey, "PC-1", "PCC_ADJUSTEDQTY", "-12.5", ref error));
-            Assert.Throws<FormatException>(() => Function.CheckNumeric(PrimaryKey, "PC-1", "PCC_ADJUSTEDQTY", "twelve", ref error));
+            Assert.Equal(string.Empty, error);
+            Assert.False(Function.CheckNumeric(PrimaryKey, "PC-1", "PCC_ADJUSTEDQTY", "twelve", ref error));
+            Assert.Equal(IntegrationStringResources.NonNumericColumn, error);
+            error = string.Empty;
             Assert.True(Function.IsOrderNumberPositive(PrimaryKey, "PC-1", "PO_ORDERNUMBER", 0, ref error));
             Assert.True(Function.IsOrderNumberPositive(PrimaryKey, "PC-1", "PO_ORDERNUMBER", int.MaxValue, ref error));
             Assert.Equal(string.Empty, error);
