@@ -149,7 +149,7 @@ namespace SAP.Inventory.Application
         /// </summary>
         public static bool IsFasterCacheValidation(string message)
         {
-            return message.IndexOf("FASTERCache", StringComparison.OrdinalIgnoreCase) >= 0;
+            return message.IndexOf(Default.FASTERCache, StringComparison.OrdinalIgnoreCase) >= 0;
         }
 
         /// <summary>
@@ -191,56 +191,56 @@ namespace SAP.Inventory.Application
                     importConfiguration.IsValidConfiguration = false;
 
                     WriteIntegrationLog(integrationID, IntegrationLogLevel.Error, IntegrationLogMessageType.Info,
-                        string.Format(IntegrationStringResources.SapInventoryBlankConfiguration, integrationConfigurationInfo.ConfigurationKeyDescription), "Inventory Sync");
+                        string.Format(IntegrationStringResources.SapInventoryBlankConfiguration, integrationConfigurationInfo.ConfigurationKeyDescription), Default.IntegrationName);
                 }
 
                 // Key names are matched exactly and case-sensitively. Unknown keys are ignored,
                 // and a repeated key keeps its last value.
                 switch (integrationConfigurationInfo.ConfigurationKeyName)
                 {
-                    case "SapHanaServer":
+                    case ConfigurationField.SapHanaServer:
                         importConfiguration.SapHanaServer = integrationConfigurationInfo.ConfigurationKeyValue;
                         break;
-                    case "Database":
+                    case ConfigurationField.Database:
                         importConfiguration.Database = integrationConfigurationInfo.ConfigurationKeyValue;
                         break;
-                    case "UID":
+                    case ConfigurationField.UID:
                         importConfiguration.UID = integrationConfigurationInfo.ConfigurationKeyValue;
                         break;
-                    case "PWD":
+                    case ConfigurationField.PWD:
                         importConfiguration.PWD = integrationConfigurationInfo.ConfigurationKeyValue;
                         break;
-                    case "FasterUsername":
+                    case ConfigurationField.FasterUsername:
                         importConfiguration.FasterUsername = integrationConfigurationInfo.ConfigurationKeyValue;
                         break;
-                    case "FasterPassword":
+                    case ConfigurationField.FasterPassword:
                         importConfiguration.FasterPassword = integrationConfigurationInfo.ConfigurationKeyValue;
                         break;
-                    case "Schema":
+                    case ConfigurationField.SapTableOwner:
                         importConfiguration.SapTableOwner = integrationConfigurationInfo.ConfigurationKeyValue;
                         break;
-                    case "PollingDuration":
+                    case ConfigurationField.PollingDuration:
                         importConfiguration.PollingDuration
                             = ValidateDuration(integrationID, integrationConfigurationInfo.ConfigurationKeyName, integrationConfigurationInfo.ConfigurationKeyValue, IntegrationLogLevel.Error);
                         // The stored value is in seconds, e.g. 30 becomes 30000 ms. A blank or
                         // non-numeric value gives 0.
                         importConfiguration.PollingDuration *= 1000; // milliseconds
                         break;
-                    case "EmailDuration":
+                    case ConfigurationField.EmailDuration:
                         importConfiguration.EmailDuration
                             = ValidateDuration(integrationID, integrationConfigurationInfo.ConfigurationKeyName, integrationConfigurationInfo.ConfigurationKeyValue, IntegrationLogLevel.Error);
                         // convert mins to milliseconds
                         importConfiguration.EmailDuration = importConfiguration.EmailDuration * 60 * 1000;
                         break;
-                    case "FromEmailAddress":
+                    case ConfigurationField.FromEmailAddress:
                         importConfiguration.FromEmailAddress = integrationConfigurationInfo.ConfigurationKeyValue;
                         break;
-                    case "ToEmailAddress":
+                    case ConfigurationField.ToEmailAddress:
                         importConfiguration.ToEmailAddress = integrationConfigurationInfo.ConfigurationKeyValue;
                         break;
                     // Unit, item type, tax code and shipping location values must resolve to an
                     // existing lookup ID greater than 0, or the configuration is invalid.
-                    case "UnitOfOrder":
+                    case ConfigurationField.UnitOfOrder:
                         var uomInfo = TLUnitInfo.GetInfo(integrationConfigurationInfo.ConfigurationKeyValue, false);
                         if (uomInfo.UnitID > 0)
                         {
@@ -251,7 +251,7 @@ namespace SAP.Inventory.Application
                             importConfiguration.IsValidConfiguration = false;
                         }
                         break;
-                    case "UnitOfIssue":
+                    case ConfigurationField.UnitOfIssue:
                         var uomInfo2 = TLUnitInfo.GetInfo(integrationConfigurationInfo.ConfigurationKeyValue, false);
                         if (uomInfo2.UnitID > 0)
                         {
@@ -262,7 +262,7 @@ namespace SAP.Inventory.Application
                             importConfiguration.IsValidConfiguration = false;
                         }
                         break;
-                    case "UnitMultiplier":
+                    case ConfigurationField.UnitMultiplier:
                         // Non-numeric text marks the configuration invalid. A null value gives 0.
                         int unitMultiplier = 0;
                         if (integrationConfigurationInfo.ConfigurationKeyValue == null || int.TryParse(integrationConfigurationInfo.ConfigurationKeyValue, out unitMultiplier))
@@ -274,7 +274,7 @@ namespace SAP.Inventory.Application
                             importConfiguration.IsValidConfiguration = false;
                         }
                         break;
-                    case "ItemType":
+                    case ConfigurationField.ItemType:
                         importConfiguration.ItemTypeID = TLPartTypeInfo.GetPartTypeID(integrationConfigurationInfo.ConfigurationKeyValue);
 
                         if (importConfiguration.ItemTypeID == 0)
@@ -283,7 +283,7 @@ namespace SAP.Inventory.Application
                         }                        
 
                         break;
-                    case "TaxCode":
+                    case ConfigurationField.TaxCode:
                         var taxCodeInfo = TLTaxCodeInfo.GetInfoByTaxCode(integrationConfigurationInfo.ConfigurationKeyValue, false);
                         if (taxCodeInfo.TaxCodeID > 0)
                         {
@@ -294,7 +294,7 @@ namespace SAP.Inventory.Application
                             importConfiguration.IsValidConfiguration = false;
                         }
                         break;
-                    case "ShippingLocation":
+                    case ConfigurationField.ShippingLocation:
                         var shippingLocation = TLShippingLocationInfo.GetInfo(integrationConfigurationInfo.ConfigurationKeyValue, false);
                         if (shippingLocation.ShippingLocationID > 0)
                         {
@@ -305,7 +305,7 @@ namespace SAP.Inventory.Application
                             importConfiguration.IsValidConfiguration = false;
                         }
                         break;
-                    case "VendorCountry":
+                    case ConfigurationField.VendorCountry:
                         // Only these three exact, case-sensitive country names are accepted.
                         switch (integrationConfigurationInfo.ConfigurationKeyValue)
                         {
@@ -323,7 +323,7 @@ namespace SAP.Inventory.Application
                                 break;
                         }
                         break;
-                    case "VendorState":
+                    case ConfigurationField.VendorState:
                         importConfiguration.VendorState = integrationConfigurationInfo.ConfigurationKeyValue;
                         break;
                     
@@ -332,7 +332,7 @@ namespace SAP.Inventory.Application
                 // if false then not a valid configuration so exclude it from further processing
                 if (!importConfiguration.IsValidConfiguration)
                     WriteIntegrationLog(integrationID, IntegrationLogLevel.Error, IntegrationLogMessageType.Info,
-                        string.Format(IntegrationStringResources.SapInventoryInvalidConfiguration, integrationConfigurationInfo.ConfigurationKeyName, integrationConfigurationInfo.ConfigurationKeyValue), "Inventory Sync");
+                        string.Format(IntegrationStringResources.SapInventoryInvalidConfiguration, integrationConfigurationInfo.ConfigurationKeyName, integrationConfigurationInfo.ConfigurationKeyValue), Default.IntegrationName);
 
                 importConfiguration.IsValidConfiguration &= isValidConfiguration;
             }
@@ -353,7 +353,7 @@ namespace SAP.Inventory.Application
             {
                 importConfiguration.IsValidConfiguration = false;
                 WriteIntegrationLog(integrationID, IntegrationLogLevel.Error, IntegrationLogMessageType.Info,
-                        string.Format(IntegrationStringResources.InvalidFasterUser, "Inventory Sync"), "Inventory Sync");
+                        string.Format(IntegrationStringResources.InvalidFasterUser, Default.IntegrationName), Default.IntegrationName);
             }
 
             return importConfiguration;
@@ -374,7 +374,7 @@ namespace SAP.Inventory.Application
             {
                 // write log message if blank
                 WriteIntegrationLog(integrationID, integrationLogLevel, IntegrationLogMessageType.Info,
-                    string.Format("Change>> {0} is not configured, using SAP HANA as default source.", configurationName), "Inventory Sync");
+                    string.Format("Change>> {0} is not configured, using SAP HANA as default source.", configurationName), Default.IntegrationName);
             }
             else if (!int.TryParse(configurationValue, out SourceType))
             {
@@ -382,7 +382,7 @@ namespace SAP.Inventory.Application
                 SourceType = (int)DataSourceType.SAPHANA;
 
                 WriteIntegrationLog(integrationID, integrationLogLevel, IntegrationLogMessageType.Info,
-                    string.Format("Change>> {0} is not configured correctly, using SAP HANA as default source.", configurationName), "Inventory Sync");
+                    string.Format("Change>> {0} is not configured correctly, using SAP HANA as default source.", configurationName), Default.IntegrationName);
             }
             else if (!(SourceType == (int)DataSourceType.SAPHANA || SourceType == (int)DataSourceType.MSSQL))
             {
@@ -390,7 +390,7 @@ namespace SAP.Inventory.Application
                 SourceType = (int)DataSourceType.SAPHANA;
 
                 WriteIntegrationLog(integrationID, integrationLogLevel, IntegrationLogMessageType.Info,
-                    string.Format("Change>> {0} is not configured correctly, using SAP HANA as default source.", configurationName), "Inventory Sync");
+                    string.Format("Change>> {0} is not configured correctly, using SAP HANA as default source.", configurationName), Default.IntegrationName);
             }
 
             return (DataSourceType)SourceType;
@@ -408,12 +408,12 @@ namespace SAP.Inventory.Application
             {
                 // write log message if blank
                 WriteIntegrationLog(integrationID, integrationLogLevel, IntegrationLogMessageType.Info,
-                    string.Format("Change>> {0} is not configured.", configurationName), "Inventory Sync");
+                    string.Format("Change>> {0} is not configured.", configurationName), Default.IntegrationName);
             }
             else if (!int.TryParse(configurationValue, out Duration))
             {
                 WriteIntegrationLog(integrationID, integrationLogLevel, IntegrationLogMessageType.Info,
-                    string.Format("Change>> {0} is not configured correctly.", configurationName), "Inventory Sync");
+                    string.Format("Change>> {0} is not configured correctly.", configurationName), Default.IntegrationName);
             }            
 
             return Duration;
@@ -442,13 +442,13 @@ namespace SAP.Inventory.Application
             
             try
             {
-                execHist = IntegrationExecutionHist.NewIntegrationExecutionHist("IssuesAndReturnsExport");
+                execHist = IntegrationExecutionHist.NewIntegrationExecutionHist(Default.IssuesAndReturnsExportRuleSet);
 
-                execHist.AddCustomBusinessRule("IssuesAndReturnsExport", new FASTER.Business.IntegrationIDExistsRule(IntegrationExecutionHist.IntegrationIDProperty));
+                execHist.AddCustomBusinessRule(Default.IssuesAndReturnsExportRuleSet, new FASTER.Business.IntegrationIDExistsRule(IntegrationExecutionHist.IntegrationIDProperty));
 
                 execHist.IntegrationID = integrationID;
                 execHist.IntegrationExecutionStatusID = (int)status;
-                execHist.Save("IssuesAndReturnsExport");
+                execHist.Save(Default.IssuesAndReturnsExportRuleSet);
             }
             catch (Exception ex)
             {
@@ -507,10 +507,10 @@ namespace SAP.Inventory.Application
             {
                 switch (integrationConfigurationInfo.ConfigurationKeyName)
                 {                    
-                    case "FasterUsername":
+                    case ConfigurationField.FasterUsername:
                         fasterUsername = integrationConfigurationInfo.ConfigurationKeyValue;
                         break;
-                    case "FasterPassword":
+                    case ConfigurationField.FasterPassword:
                         fasterPassword = integrationConfigurationInfo.ConfigurationKeyValue;
                         break;
                 }
@@ -835,7 +835,7 @@ namespace SAP.Inventory.Application
                 Accounting.AccountInfo acc = Accounting.AccountInfo.GetInfo(IntegrationStringResources.SAPInventorySync, false);
                 // The same account and budget year lookup is used in
                 // GetIntegrationPurchaseOrderAccount, so both must stay the same.
-                TLBudgetYearInfo budgetYr = TLBudgetYearInfo.GetInfoByBudgetYear(2999, false); // using 2999 as a default budget year for this account
+                TLBudgetYearInfo budgetYr = TLBudgetYearInfo.GetInfoByBudgetYear(Default.BudgetYear, false); // using 2999 as a default budget year for this account
                 Accounting.BudgetInfo budget = Accounting.BudgetInfo.GetInfo(acc.AccountID, budgetYr.BudgetYearID, false);
                 newPOAccount.BudgetID = budget.BudgetID;                
                 newPOAccount.IsObsolete = false;
@@ -983,7 +983,7 @@ namespace SAP.Inventory.Application
         public static void AddDataMap(int integrationID, string schemaName, string tableName, string columnName, string columnValue, string referenceRecord)
         {
             // The rule set name "Inventory Sync" is passed to the factory.
-            DataMap dataMap = DataMap.NewDataMap("Inventory Sync");
+            DataMap dataMap = DataMap.NewDataMap(Default.IntegrationName);
 
             dataMap.IntegrationID = integrationID;
 
@@ -1031,7 +1031,7 @@ namespace SAP.Inventory.Application
         public static int GetIntegrationPurchaseOrderAccount(int purchaseOrderID)
         {
             Accounting.AccountInfo acc = Accounting.AccountInfo.GetInfo(IntegrationStringResources.SAPInventorySync, false);
-            TLBudgetYearInfo budgetYr = TLBudgetYearInfo.GetInfoByBudgetYear(2999, false); // using 2999 as a default budget year for this account
+            TLBudgetYearInfo budgetYr = TLBudgetYearInfo.GetInfoByBudgetYear(Default.BudgetYear, false); // using 2999 as a default budget year for this account
             Accounting.BudgetInfo budget = Accounting.BudgetInfo.GetInfo(acc.AccountID, budgetYr.BudgetYearID, false);
             return FASTER.BusinessInfo.Vendor.PurchaseOrderAccountInfo.GetInfoByPurchaseOrderID(purchaseOrderID, budget.BudgetID).PurchaseOrderAccountID;
         }
