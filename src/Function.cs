@@ -706,11 +706,10 @@ namespace SAP.Inventory.Application
             }
             
             string strDateTime = strDate + " " + strTime; // get date as string
-            string DsBaseDateFormat = "yyyyMMdd HHmmss"; // store base date format
 
             // Returns false for an impossible date such as month 13; validDateTime is then
             // DateTime.MinValue.
-            return DateTime.TryParseExact(strDateTime, DsBaseDateFormat, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out validDateTime);            
+            return DateTime.TryParseExact(strDateTime, "yyyyMMdd HHmmss", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out validDateTime);            
         }
 
         public static bool CheckNumeric(string primaryKeyName, string primaryKeyValue, string keyName, string keyValue, ref string strError)
@@ -731,7 +730,7 @@ namespace SAP.Inventory.Application
         /// </summary>
         public static bool IsOrderNumberPositive(string primaryKeyName, string primaryKeyValue, string keyName, long keyValue, ref string strError)
         {
-            if (keyValue < 0 || keyValue > (long)Int32.MaxValue)
+            if (keyValue < 0 || keyValue > Int32.MaxValue)
             {
                 strError = string.Format(IntegrationStringResources.OutOfRangeInt32Message, primaryKeyName, primaryKeyValue, keyName);
                 return false;
