@@ -67,9 +67,9 @@ namespace SAP.Inventory.Application
                 // be listed when the object was created.
                 if (iLog != null)
                 {
-                    foreach (BrokenRule iBL in iLog.BrokenRulesCollection)
+                    foreach (BrokenRule brokenRule in iLog.BrokenRulesCollection)
                     {
-                        Logger.Error(iBL.Description);
+                        Logger.Error(brokenRule.Description);
                     }
                 }
             }
@@ -456,9 +456,9 @@ namespace SAP.Inventory.Application
 
                 if (execHist != null)
                 {
-                    foreach (BrokenRule iBL in execHist.BrokenRulesCollection)
+                    foreach (BrokenRule brokenRule in execHist.BrokenRulesCollection)
                     {
-                        Logger.Error(iBL.Description);
+                        Logger.Error(brokenRule.Description);
                     }
                 }                
             }
@@ -521,14 +521,14 @@ namespace SAP.Inventory.Application
         /// Validates the storeroom only when both the key value and the storeroom are given;
         /// otherwise it returns an empty string.
         /// </summary>
-        public static string IsStoreRoomRecordValid(string storeroom, string phyCountPKProperty, string strPrimaryKey)
+        public static string IsStoreRoomRecordValid(string storeroom, string primaryKeyValue, string primaryKeyName)
         {
             string strError = string.Empty;
             try
             {
-                if (!string.IsNullOrWhiteSpace(phyCountPKProperty) && !string.IsNullOrWhiteSpace(storeroom))
+                if (!string.IsNullOrWhiteSpace(primaryKeyValue) && !string.IsNullOrWhiteSpace(storeroom))
                 {                        
-                    strError = ValidateStoreroom(storeroom, phyCountPKProperty, strPrimaryKey);                 
+                    strError = ValidateStoreroom(storeroom, primaryKeyValue, primaryKeyName);                 
                 }
             }
             catch (Exception ex)
@@ -545,38 +545,38 @@ namespace SAP.Inventory.Application
         /// A blank storeroom skips all storeroom checks. PartID is only set when the part lookup
         /// runs.
         /// </summary>
-        public static string IsStoreRoomAndPartRecordValid(string itemNumber, string storeroom, string phyCountPKProperty, string strPrimaryKey, ref int PartID, bool checkTransaction = true)
+        public static string IsStoreRoomAndPartRecordValid(string itemNumber, string storeroom, string primaryKeyValue, string primaryKeyName, ref int PartID, bool checkTransaction = true)
         {
             string strError = string.Empty;
             try
             {
-                if (!string.IsNullOrWhiteSpace(phyCountPKProperty))
+                if (!string.IsNullOrWhiteSpace(primaryKeyValue))
                 {
                     // A leading space counts as missing even when the rest of the value has text.
                     if (string.IsNullOrWhiteSpace(itemNumber) || itemNumber.StartsWith(" "))
                     {
                         // The field named in the message depends on which primary key the record
                         // uses.
-                        if(strPrimaryKey.Equals("PCC_PHYCOUNT_PK"))
+                        if(primaryKeyName.Equals("PCC_PHYCOUNT_PK"))
                         {
-                            strError = string.Format(IntegrationStringResources.RequiredMessage, strPrimaryKey, phyCountPKProperty, IntegrationStringResources.PCC_PARTNUMBER);
+                            strError = string.Format(IntegrationStringResources.RequiredMessage, primaryKeyName, primaryKeyValue, IntegrationStringResources.PCC_PARTNUMBER);
                         }
                         else
                         {
-                            strError = string.Format(IntegrationStringResources.RequiredMessage, strPrimaryKey, phyCountPKProperty, IntegrationStringResources.PX_PARTNUMBEROUT);
+                            strError = string.Format(IntegrationStringResources.RequiredMessage, primaryKeyName, primaryKeyValue, IntegrationStringResources.PX_PARTNUMBEROUT);
                         }
 
                         
                     }
                     else if (!string.IsNullOrWhiteSpace(storeroom))
                     {                        
-                        strError = ValidateStoreroom(storeroom, phyCountPKProperty, strPrimaryKey);
+                        strError = ValidateStoreroom(storeroom, primaryKeyValue, primaryKeyName);
                         if (string.IsNullOrWhiteSpace(strError))
                         {
-                            strError = ValidatePartInStoreroom(itemNumber, storeroom, phyCountPKProperty, strPrimaryKey, ref PartID);
+                            strError = ValidatePartInStoreroom(itemNumber, storeroom, primaryKeyValue, primaryKeyName, ref PartID);
                             if (string.IsNullOrWhiteSpace(strError) && checkTransaction)
                             {
-                                strError = CheckIsTransctionExist(itemNumber, storeroom, phyCountPKProperty,strPrimaryKey);
+                                strError = CheckIsTransactionExist(itemNumber, storeroom, primaryKeyValue,primaryKeyName);
                             }
                         }                        
                     }
@@ -594,7 +594,7 @@ namespace SAP.Inventory.Application
         /// Returns an error unless the first inventory count row found for this part and storeroom
         /// has IsTransactionExists set. No rows also counts as an error.
         /// </summary>
-        private static string CheckIsTransctionExist(string PartNumber, string Storeroom, string phyCountPKProperty, string strPrimaryKey)
+        private static string CheckIsTransactionExist(string PartNumber, string Storeroom, string primaryKeyValue, string primaryKeyName)
         {
             string strError = string.Empty;
             bool IsTransactionExists=false;
@@ -610,7 +610,7 @@ namespace SAP.Inventory.Application
             }
             if (!IsTransactionExists)
             {
-                strError = string.Format(IntegrationStringResources.InventoryCannotAdjusted, strPrimaryKey, phyCountPKProperty);
+                strError = string.Format(IntegrationStringResources.InventoryCannotAdjusted, primaryKeyName, primaryKeyValue);
             }
             return strError;
         }
@@ -619,7 +619,7 @@ namespace SAP.Inventory.Application
         /// Rejects a storeroom that does not exist, is obsolete, or is not assigned to the current
         /// user, and reports the first of these that applies. The user check is case-insensitive.
         /// </summary>
-        private static string ValidateStoreroom(string storeroom, string phyCountPKProperty, string strPrimaryKey)
+        private static string ValidateStoreroom(string storeroom, string primaryKeyValue, string primaryKeyName)
         {
             string strError = string.Empty;            
             try
@@ -628,18 +628,18 @@ namespace SAP.Inventory.Application
 
                 if (storeRoomInfo.StoreroomID == 0)
                 {
-                    strError = string.Format(IntegrationStringResources.StoreroomDoesNotExistMessage, strPrimaryKey, phyCountPKProperty, 
+                    strError = string.Format(IntegrationStringResources.StoreroomDoesNotExistMessage, primaryKeyName, primaryKeyValue, 
                         storeroom, IntegrationStringResources.StoreroomText);
                 }
                 else if (storeRoomInfo.IsObsolete)
                 {
-                    strError = string.Format(IntegrationStringResources.StoreroomIsObsoleteMessage, strPrimaryKey, phyCountPKProperty,
+                    strError = string.Format(IntegrationStringResources.StoreroomIsObsoleteMessage, primaryKeyName, primaryKeyValue,
                         storeroom, IntegrationStringResources.StoreroomText);
                 }
                 else if (UserInfo.GetUserInfo(FASTER.Application.Common.Function.GetCurrentUserID(), false, false).UserStoreroomList.Where(
                             item => item.Storeroom.Equals(storeroom, StringComparison.OrdinalIgnoreCase)).FirstOrDefault() == null)
                 {
-                    strError = string.Format(IntegrationStringResources.StoreroomNotAssociatedToUserMessage, strPrimaryKey, phyCountPKProperty,
+                    strError = string.Format(IntegrationStringResources.StoreroomNotAssociatedToUserMessage, primaryKeyName, primaryKeyValue,
                         storeroom, IntegrationStringResources.StoreroomText);
                 }
             }             
@@ -655,7 +655,7 @@ namespace SAP.Inventory.Application
         /// Sets PartID from the lookup, and sets it to 0 when the part is not found in the
         /// storeroom.
         /// </summary>
-        private static string ValidatePartInStoreroom(string itemNumber, string storeroom, string phyCountPKProperty, string strPrimaryKey, ref int PartID)
+        private static string ValidatePartInStoreroom(string itemNumber, string storeroom, string primaryKeyValue, string primaryKeyName, ref int PartID)
         {
             string strError=string.Empty;
 
@@ -666,7 +666,7 @@ namespace SAP.Inventory.Application
             if (PartID == 0)
             {
                 // partInfo did not exists in storeroom
-                strError = string.Format(IntegrationStringResources.ItemNumberNotInStoreroomMessage, strPrimaryKey, phyCountPKProperty, itemNumber, storeroom);
+                strError = string.Format(IntegrationStringResources.ItemNumberNotInStoreroomMessage, primaryKeyName, primaryKeyValue, itemNumber, storeroom);
             }
 
             return strError;
