@@ -5,7 +5,7 @@ using Xunit;
 namespace SAP.Inventory.Application.Tests
 {
     /// <summary>
-    /// Jobs 1 to 3: import settings, the host user's credentials, data source and durations.
+    /// Import settings, the host user's credentials, data source and durations.
     /// </summary>
     public class ConfigurationTests : HostTest
     {

@@ -12,8 +12,7 @@ using Xunit;
 namespace SAP.Inventory.Application.Tests
 {
     /// <summary>
-    /// Jobs 10 to 14: vendors, purchase orders, parts, part categories, data maps and the string
-    /// resources.
+    /// Vendors, purchase orders, parts, part categories, data maps and the string resources.
     /// </summary>
     public class HostTests : HostTest
     {

@@ -9,7 +9,7 @@ using Xunit;
 namespace SAP.Inventory.Application.Tests
 {
     /// <summary>
-    /// Jobs 4 and 5: the run log and execution history, and the exceptions for a failed save.
+    /// The run log and execution history, and the exceptions for a failed save.
     /// </summary>
     public class LogTests : HostTest
     {

@@ -9,8 +9,7 @@ using Xunit;
 namespace SAP.Inventory.Application.Tests
 {
     /// <summary>
-    /// Jobs 6 to 9: the export folder, storeroom and part checks, adjustment reasons and record
-    /// fields.
+    /// The export folder, storeroom and part checks, adjustment reasons and record fields.
     /// </summary>
     public class RecordTests : HostTest
     {
