@@ -241,10 +241,10 @@ namespace SAP.Inventory.Application
                     // Unit, item type, tax code and shipping location values must resolve to an
                     // existing lookup ID greater than 0, or the configuration is invalid.
                     case ConfigurationField.UnitOfOrder:
-                        var uomInfo = TLUnitInfo.GetInfo(integrationConfigurationInfo.ConfigurationKeyValue, false);
-                        if (uomInfo.UnitID > 0)
+                        var unitOfOrderInfo = TLUnitInfo.GetInfo(integrationConfigurationInfo.ConfigurationKeyValue, false);
+                        if (unitOfOrderInfo.UnitID > 0)
                         {
-                            importConfiguration.UnitOfOrder = uomInfo.UnitID;
+                            importConfiguration.UnitOfOrder = unitOfOrderInfo.UnitID;
                         }
                         else
                         {
@@ -252,10 +252,10 @@ namespace SAP.Inventory.Application
                         }
                         break;
                     case ConfigurationField.UnitOfIssue:
-                        var uomInfo2 = TLUnitInfo.GetInfo(integrationConfigurationInfo.ConfigurationKeyValue, false);
-                        if (uomInfo2.UnitID > 0)
+                        var unitOfIssueInfo = TLUnitInfo.GetInfo(integrationConfigurationInfo.ConfigurationKeyValue, false);
+                        if (unitOfIssueInfo.UnitID > 0)
                         {
-                            importConfiguration.UnitOfIssue = uomInfo2.UnitID;
+                            importConfiguration.UnitOfIssue = unitOfIssueInfo.UnitID;
                         }
                         else
                         {
